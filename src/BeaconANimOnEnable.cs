@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class BeaconANimOnEnable : MonoBehaviour {
+	void OnEnable()
+	{
+		Animator iAnimator = GetComponent<Animator> ();
+		if (iAnimator != null) {
+			iAnimator.Play("baconIN");
+		}
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class EscapeToQuit:MonoBehaviour
+{
+	private void Update()
+	{
+		if (Input.GetKeyDown(KeyCode.Escape))
+		{
+			Application.Quit();
+		}
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class GameOverPanel:MonoBehaviour
+{
+
+	public void FadeIn()
+	{
+	}
+
+	public void FadeOut()
+	{
+	}
+}
