@@ -5,5 +5,6 @@ public class ChangeCursor : MonoBehaviour {
 
 	void Awake()
 	{
+		Cursor.SetCursor(m_Cursor, Vector2.zero, CursorMode.Auto);
 	}
 }

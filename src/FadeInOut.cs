@@ -89,7 +89,7 @@ public class FadeInOut : MonoBehaviour {
 		mWaitTimeBeforeFade = 0;
 	}
 
-	public void startFade(FadeInDoneListener fadeInListener, FadeOutDoneListener fadeOutListener) {
+	public void startFade(FadeInDoneListener fadeInListener, FadeOutDoneListener fadeOutListener = null) {
 		// Calls made during a fade are dropped, not queued, and their listeners never run.
 		if (mIsFading) {
 			return;

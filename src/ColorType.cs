@@ -1,0 +1,7 @@
+public enum ColorType {
+	none,
+	red,
+	green,
+	blue,
+	CALC_SCORE
+}
