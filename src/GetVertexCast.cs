@@ -106,11 +106,16 @@ public class GetVertexCast:MonoBehaviour
 			paintedSum += redValue;
 			if (typeCol != ColorType.CALC_SCORE)
 			{
+				float sqrDist = Vector3.SqrMagnitude(vertexWorldPos - hitPoint);
+				if (sqrDist < closestSqrDist)
+				{
+					closestSqrDist = sqrDist;
+					closestColor = mVerticesColor[i];
+				}
 				if ((typeCol == ColorType.red && mVerticesColor[i].r == 1f) || mVerticesColor[i].g >= 0.1f)
 				{
 					continue;
 				}
-				float sqrDist = Vector3.SqrMagnitude(vertexWorldPos - hitPoint);
 				float sqrPaintSize = paintSize * paintSize;
 				if (sqrDist <= sqrPaintSize || i >= 200)
 				{
@@ -151,11 +156,6 @@ public class GetVertexCast:MonoBehaviour
 						case ColorType.blue:
 							mVerticesColor[i] = new Color(curColor.r, curColor.g, paintValue);
 							break;
-						}
-						if (sqrDist < closestSqrDist)
-						{
-							closestSqrDist = sqrDist;
-							closestColor = mVerticesColor[i];
 						}
 					}
 				}

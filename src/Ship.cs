@@ -302,7 +302,7 @@ public class Ship : MonoBehaviour
 
         }
 
-        mSpeed *= m_CurSpeedUp;
+        mSpeed *= m_CurSpeedUp * m_CurSlowRatio;
 
         // Speed is in degrees per second around the planet centre; turning about the ship's right
         // axis carries it along its own forward.

@@ -1,6 +1,7 @@
 // A stand-in for Unity's engine: objects, components, the transform hierarchy and coroutines.
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -46,6 +47,8 @@ namespace UnityEngine
 			foreach (Component c in m_Components) if (c is T t) return t;
 			return null;
 		}
+
+		public T[] GetComponents<T>() where T : class => m_Components.OfType<T>().ToArray();
 
 		public T AddComponent<T>() where T : Component, new()
 		{

@@ -46,7 +46,7 @@ namespace UnityEngine
 				if (MathF.Abs(det) < 1e-8f) continue;
 				Vector3 s = origin - a, q = Vector3.Cross(s, e1);
 				float u = Vector3.Dot(s, p) / det, v = Vector3.Dot(dir, q) / det, t = Vector3.Dot(e2, q) / det;
-				if (u >= 0 && v >= 0 && u + v <= 1 && t >= 0 && t < distance) distance = t;
+				if (u >= -1e-4f && v >= -1e-4f && u + v <= 1 + 1e-4f && t >= 0 && t < distance) distance = t;
 			}
 			return distance < float.MaxValue;
 		}
