@@ -158,7 +158,7 @@ public static class Scenes
 		Planete second = BuildPlanet("Planet2", "Dusty Moon", new[] { 30f, 65f, 100f }, 215);
 		Planete hub = BuildPlanet("Hub", "The Sanctuary", new float[0], 0);
 		hub.m_Beam.m_NeverUpdateAnythingDONTDOSHIT = true;
-		hub.m_FinalPlanetBeacons = new[] { BuildBeacon(hub.transform, "HubBeacon1", Quaternion.Euler(0, 0, 60)), BuildBeacon(hub.transform, "HubBeacon2", Quaternion.Euler(0, 0, -60)) };
+		hub.m_FinalPlanetBeacons = new[] { BuildBeacon(hub.transform, "HubBeacon1", Quaternion.Euler(10, 0, 60)), BuildBeacon(hub.transform, "HubBeacon2", Quaternion.Euler(10, 0, -60)) };
 		main.m_Planetes = new[] { first, second, hub };
 
 		// Hazards and decorations on the first planet.
@@ -166,7 +166,7 @@ public static class Scenes
 		meteor.AddComponent<Rigidbody>();
 		Sphere(meteor, 0.5f, false);
 		meteor.AddComponent<Meteor>().m_Target = first.transform;
-		Sphere(Make("Killzone", first.transform, Quaternion.Euler(0, 0, -60) * new Vector3(0, PlanetRadius + 1, 0)), 2.5f, true).gameObject.AddComponent<Killzone>();
+		Sphere(Make("Killzone", first.transform, Quaternion.Euler(10, 0, -60) * new Vector3(0, PlanetRadius + 1, 0)), 3, true).gameObject.AddComponent<Killzone>();
 		GameObject mobRotater = Make("MobRotater", null, Vector3.zero, Quaternion.Euler(0, 0, 150));
 		SeekingMob mob = Make("SeekingMob", mobRotater.transform, new Vector3(0, PlanetRadius + 1.5f, 0)).AddComponent<SeekingMob>();
 		mob.m_RotaterTransform = mobRotater.transform;
@@ -253,7 +253,7 @@ public static class Scenes
 	{
 		GameObject pivot = Make(name + "Rotation", planet, Vector3.zero, rotation);
 		GameObject g = Make(name, pivot.transform, new Vector3(0, PlanetRadius + 1, 0));
-		Sphere(g, 1.5f, true);
+		Sphere(g, 2, true);
 		Beacon beacon = g.AddComponent<Beacon>();
 		beacon.m_BeaconActivatedDisplay = Make("Display", g.transform);
 		beacon.m_BeaconActivatedDisplay.AddComponent<Animator>();

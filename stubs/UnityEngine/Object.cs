@@ -169,7 +169,7 @@ namespace UnityEngine
 		internal readonly List<Transform> m_Children = new List<Transform>();
 		public Vector3 localScale = Vector3.one;
 
-		public Transform transform => this;
+		public new Transform transform => this;
 		public Vector3 localPosition { get => m_Pos; set => m_Pos = value; }
 		public Quaternion localRotation { get => m_Rot; set => m_Rot = value.normalized; }
 		public Transform parent { get => m_Parent; set => SetParent(value); }
