@@ -15,7 +15,7 @@ public class DecorationTests
 		Engine.Run(1);
 		Assert.Equal((yaw + 45) % 360, rune.localRotation.eulerAngles.y, 1);
 		Vector3 camera = Camera.main.transform.position;
-		Assert.True(Toward(Play.Planet.m_Beam.transform.GetChild(3), camera) < 1);
+		Assert.True(Toward(Engine.Find("Glow").transform, camera) < 1);
 		Assert.True(Toward(Play.Planet.m_Atmosphere.transform, camera) < 1);
 		Assert.True(Play.Until(() => Engine.Find("Crystal(Clone)") != null, 6));
 		Transform crystal = Engine.Find("Crystal(Clone)").transform;

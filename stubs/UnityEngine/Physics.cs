@@ -56,7 +56,6 @@ namespace UnityEngine
 	{
 		public Vector3 point;
 		public Collider collider;
-		public float distance;
 	}
 
 	public struct ContactPoint
@@ -105,7 +104,7 @@ namespace UnityEngine
 					if (accept(c) && c.Intersect(origin, dir, out float d) && d <= best)
 					{
 						best = d;
-						hitInfo = new RaycastHit { point = origin + dir * d, collider = c, distance = d };
+						hitInfo = new RaycastHit { point = origin + dir * d, collider = c };
 					}
 			}
 			return hitInfo.collider != null;
