@@ -62,7 +62,7 @@ public static class Program
 			Image image = g.GetComponent<Image>();
 			if (text != null) Console.WriteLine($"  text {g.name}: \"{text.text}\" alpha {text.color.a:F2}");
 			else if (image != null) Console.WriteLine($"  image {g.name}: fill {image.fillAmount:F2} alpha {image.color.a * image.canvasRenderer.GetAlpha():F2}");
-			else if (g.GetComponent<MonoBehaviour>() != null) Console.WriteLine($"  {g.name} at {g.transform.position}");
+			else Console.WriteLine($"  {g.name} at {g.transform.position}");
 		}
 	}
 
