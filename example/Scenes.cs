@@ -50,7 +50,7 @@ public static class Scenes
 	}
 
 	// Poles on the x axis, so the ships' paths round the equator meet even vertices.
-	public static Mesh SphereMesh(float radius, int rings = 16, int segments = 32)
+	static Mesh SphereMesh(float radius, int rings = 16, int segments = 32)
 	{
 		List<Vector3> vertices = new List<Vector3>();
 		List<int> triangles = new List<int>();

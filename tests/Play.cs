@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 
 // Drives the game as the example's start joins it: the scenes registered by example/, input and frames.
@@ -31,9 +30,6 @@ static class Play
 	public static Planete Planet => MainApplication.INSTANCE.GetCurPlanete();
 	public static Vector3 ShipOffset => Ship.INSTANCE.transform.position - Planet.transform.position;
 	public static float Height => ShipOffset.magnitude - Scenes.PlanetRadius;
-
-	public static T Field<T>(object target, string name) =>
-		(T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
 
 	public static float Angle(Vector3 a, Vector3 b) => System.MathF.Acos(System.Math.Clamp(Vector3.Dot(a.normalized, b.normalized), -1f, 1f)) * Mathf.Rad2Deg;
 }
