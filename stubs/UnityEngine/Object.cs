@@ -68,10 +68,16 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName)
 		{
+			if (!Broadcast(methodName)) Debug.Log("SendMessage " + methodName + " has no receiver!");
+		}
+
+		// Calls the method on every live behaviour of this object; true when one had it.
+		internal bool Broadcast(string methodName, params object[] args)
+		{
 			bool received = false;
 			foreach (Component c in m_Components.ToArray())
-				if (c is MonoBehaviour b && Engine.Live(b)) received |= b.Send(methodName);
-			if (!received) Debug.Log("SendMessage " + methodName + " has no receiver!");
+				if (c is MonoBehaviour b && Engine.Live(b)) received |= b.Send(methodName, args);
+			return received;
 		}
 	}
 

@@ -79,8 +79,7 @@ namespace UnityEngine
 			if (move.magnitude > 0 && Physics.Cast(from, move.normalized, out RaycastHit hit, move.magnitude, ~0, c => !c.isTrigger && !own.Contains(c.gameObject)))
 			{
 				Collision collision = new Collision { gameObject = hit.collider.gameObject, collider = hit.collider, contacts = new[] { new ContactPoint { point = hit.point } } };
-				foreach (Component c in gameObject.m_Components.ToArray())
-					if (c is MonoBehaviour b && Engine.Live(b)) b.Send("OnCollisionEnter", collision);
+				gameObject.Broadcast("OnCollisionEnter", collision);
 			}
 			transform.position = position;
 		}
@@ -122,17 +121,11 @@ namespace UnityEngine
 					if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && Vector3.Distance(a.transform.position, b.transform.position) <= a.radius + b.radius)
 						now.Add((a, b));
 				}
-			foreach ((SphereCollider a, SphereCollider b) in now.Except(s_Overlaps).ToList()) { Notify(a, b, "OnTriggerEnter"); Notify(b, a, "OnTriggerEnter"); }
+			foreach ((SphereCollider a, SphereCollider b) in now.Except(s_Overlaps).ToList()) { a.gameObject.Broadcast("OnTriggerEnter", b); b.gameObject.Broadcast("OnTriggerEnter", a); }
 			foreach ((SphereCollider a, SphereCollider b) in s_Overlaps.Except(now).ToList())
-				if (a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy) { Notify(a, b, "OnTriggerExit"); Notify(b, a, "OnTriggerExit"); }
+				if (a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy) { a.gameObject.Broadcast("OnTriggerExit", b); b.gameObject.Broadcast("OnTriggerExit", a); }
 			s_Overlaps.Clear();
 			s_Overlaps.UnionWith(now);
-		}
-
-		static void Notify(Collider self, Collider other, string message)
-		{
-			foreach (Component c in self.gameObject.m_Components.ToArray())
-				if (c is MonoBehaviour b && Engine.Live(b)) b.Send(message, other);
 		}
 	}
 }
