@@ -193,8 +193,9 @@ public static class Scenes
 		MouseController mouse = Make("MouseController").AddComponent<MouseController>();
 		mouse.mMouseUI = UI<Canvas>("MouseCanvas");
 		mouse.pointer = UI<Image>("Pointer", mouse.mMouseUI.transform);
-		mouse.pointer.gameObject.AddComponent<BlinkUIText>().m_MaxA = 1;
-		mouse.pointer.GetComponent<BlinkUIText>().m_Speed = 2;
+		BlinkUIText pointerBlink = mouse.pointer.gameObject.AddComponent<BlinkUIText>();
+		pointerBlink.m_MaxA = 1;
+		pointerBlink.m_Speed = 2;
 		mouse.cursor = UI<Image>("Cursor", mouse.mMouseUI.transform);
 		Make("CrystalContainer").AddComponent<CrystalContainer>();
 		EndTitleManager end = Make("EndTitleManager").AddComponent<EndTitleManager>();
