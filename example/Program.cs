@@ -39,7 +39,7 @@ public static class Program
 			case "joystick": Input.SetJoystickNames(w.Skip(1).Take(1).ToArray()); break;
 			case "send": Object(w[1])?.SendMessage(w[2]); break;
 			case "look": Look(); break;
-			case "show": Show(Object(w[1])); break;
+			case "show": Show(Object(string.Join(" ", w.Skip(1)))); break;
 			default: Console.WriteLine("unknown command: " + w[0]); break;
 		}
 	}
@@ -56,6 +56,7 @@ public static class Program
 	static void Look()
 	{
 		Console.WriteLine($"scene {Engine.SceneName} at {Time.time:F2} s");
+		Console.WriteLine("  cursor " + (Cursor.texture != null ? Cursor.texture.name : "default"));
 		foreach (GameObject g in Engine.Objects.Where(o => o.activeInHierarchy))
 		{
 			Text text = g.GetComponent<Text>();
@@ -75,12 +76,17 @@ public static class Program
 			Console.WriteLine("  " + c.GetType().Name);
 			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 				Console.WriteLine($"    {f.Name} = {Describe(f.GetValue(c))}");
+			if (c is Transform) continue;
+			foreach (PropertyInfo p in c.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly).Where(p => p.SetMethod?.IsPublic == true))
+				Console.WriteLine($"    {p.Name} = {Describe(p.GetValue(c))}");
 		}
 	}
 
 	static string Describe(object value) => value switch
 	{
 		null => "null",
+		Material m => "{" + string.Join(", ", m.values.Select(v => $"{v.Key}={v.Value}")) + "}",
+		Mesh m => $"{m.vertices.Length} vertices, {m.colors.Count(c => c.r > 0.5f)} red, {m.colors.Count(c => c.g >= 0.1f)} green",
 		UnityEngine.Object o => o.name,
 		System.Collections.IEnumerable e when !(value is string) => "[" + string.Join(", ", e.Cast<object>().Select(Describe)) + "]",
 		_ => value.ToString()

@@ -197,7 +197,7 @@ public static class Scenes
 		pointerBlink.m_MaxA = 1;
 		pointerBlink.m_Speed = 2;
 		mouse.cursor = UI<Image>("Cursor", mouse.mMouseUI.transform);
-		Make("CrystalContainer").AddComponent<CrystalContainer>();
+		Make("CrystalContainer", cam.transform).AddComponent<CrystalContainer>();
 		EndTitleManager end = Make("EndTitleManager").AddComponent<EndTitleManager>();
 		end.mUIObject = Label("EndTitle", "THE END").transform;
 

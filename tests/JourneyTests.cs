@@ -23,6 +23,8 @@ public class JourneyTests
 		ScoreManager.getInstance().NotifyMaxScoreReached();
 		Engine.Run(0.1f);
 		Assert.Equal(1, Play.Count("Crystal(Clone)"));
+		Assert.True(Play.Until(() => Play.Planet.name == "Planet2", 16));
+		Assert.True(Vector3.Distance(crystal.transform.position, Camera.main.transform.position) < 10);
 	}
 
 	[Fact]

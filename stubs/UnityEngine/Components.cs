@@ -46,6 +46,8 @@ namespace UnityEngine
 		public void SetColor(string name, Color value) => m_Colors[name] = value;
 		public float GetFloat(string name) => m_Floats.TryGetValue(name, out float v) ? v : 0;
 		public Color GetColor(string name) => m_Colors.TryGetValue(name, out Color v) ? v : default;
+		// Host-facing: the values set on this material, by name.
+		public IEnumerable<KeyValuePair<string, object>> values => m_Floats.Select(p => new KeyValuePair<string, object>(p.Key, p.Value)).Concat(m_Colors.Select(p => new KeyValuePair<string, object>(p.Key, p.Value)));
 		internal Material Copy() => new Material { name = name, m_Floats = new Dictionary<string, float>(m_Floats), m_Colors = new Dictionary<string, Color>(m_Colors) };
 	}
 
