@@ -86,7 +86,7 @@ public static class Program
 	{
 		null => "null",
 		Material m => "{" + string.Join(", ", m.values.Select(v => $"{v.Key}={v.Value}")) + "}",
-		Mesh m => $"{m.vertices.Length} vertices, {m.colors.Count(c => c.r > 0.5f)} red, {m.colors.Count(c => c.g >= 0.1f)} green",
+		Mesh m when m.colors is Color[] colors => $"{m.vertices.Length} vertices, {colors.Count(c => c.r > 0.5f)} red, {colors.Count(c => c.g >= 0.1f)} green",
 		UnityEngine.Object o => o.name,
 		System.Collections.IEnumerable e when !(value is string) => "[" + string.Join(", ", e.Cast<object>().Select(Describe)) + "]",
 		_ => value.ToString()
