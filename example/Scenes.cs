@@ -180,7 +180,7 @@ public static class Scenes
 		ScoreManager score = Make("ScoreManager").AddComponent<ScoreManager>();
 		score.mBarreImage = UI<Image>("ScoreBar");
 		score.mScoreBarre = score.mBarreImage.rectTransform;
-		score.mCompleteRatio = 0.4f;
+		score.mCompleteRatio = 0.16f;
 		score.mCompleteBarreColor = new Color32(255, 200, 0, 255);
 		score.mIncompleteBarreColor = new Color32(255, 255, 255, 255);
 		ImageFadeIn[] icons = Enumerable.Range(1, 6).Select(i => UI<Image>("FlowerIcon" + i).gameObject.AddComponent<ImageFadeIn>()).ToArray();

@@ -226,9 +226,13 @@ public class GetVertexCast:MonoBehaviour
 	{
 		mCurrentWorld = world;
 		for (int i = 0; i < MainApplication.INSTANCE.m_Planetes.Length; i++) {
-			MainApplication.INSTANCE.m_Planetes[i].m_MeshGrass.SetActive(false);
+			if (MainApplication.INSTANCE.m_Planetes[i].m_MeshGrass != null) {
+				MainApplication.INSTANCE.m_Planetes[i].m_MeshGrass.SetActive(false);
+			}
 		}
-		world.GetComponent<Planete>().m_MeshGrass.SetActive(true);
+		if (world.GetComponent<Planete>().m_MeshGrass != null) {
+			world.GetComponent<Planete>().m_MeshGrass.SetActive(true);
+		}
 		Mesh mesh = world.GetComponent<MeshFilter>().mesh;
 		this.mVerticesCount = mesh.vertices.Length;
 		this.mVerticesColor = new List<Color>(this.mVerticesCount);

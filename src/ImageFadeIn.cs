@@ -34,5 +34,6 @@ public class ImageFadeIn : MonoBehaviour
 		Color tColor = base.GetComponent<Image>().color;
 		tColor.a = 0f;
 		base.GetComponent<Image>().color = tColor;	
+		m_Fading = false;
 	}
 }

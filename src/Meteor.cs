@@ -21,7 +21,7 @@ public class Meteor : MonoBehaviour
 		if (collision.gameObject.layer == 8) {
 			GetVertexCast curVertexCast = Ship.INSTANCE.GetComponent<GetVertexCast>();
 			if (collision.contacts.Length > 0) {
-				curVertexCast.PaintAtPoint( false, collision.contacts[ 0 ].point, collision.collider, ColorType.green, -1, -1 );
+				curVertexCast.PaintAtPoint( false, collision.contacts[ 0 ].point, collision.collider, ColorType.green, mPaintSize, mSemiDistFactor );
 				Destroy( this.gameObject );
 			}
 		}

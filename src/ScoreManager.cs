@@ -83,9 +83,8 @@ public class ScoreManager : MonoBehaviour {
 			Ship.INSTANCE.SpawnFlower();
 		}
 
-		// mFillScore is already divided by mCompleteRatio, so this needs a painted share of ratio
-		// squared, e.g. 0.36 for 0.6.
-		if( mFillScore >= mCompleteRatio) {
+		// mFillScore is already divided by mCompleteRatio, so a full bar means the ratio is reached.
+		if( mFillScore >= 1f) {
 			// Fires only when completion is first reached; falling back below lets it fire again,
 			// but the planet check stops a second crystal.
 			if( !mLevelCompleted ) {
@@ -126,7 +125,7 @@ public class ScoreManager : MonoBehaviour {
 	}
 
 	public bool IsComplete() {
-		return mFillScore >= mCompleteRatio;
+		return mFillScore >= 1f;
 	}
 
 	public float GetScore() {

@@ -37,9 +37,12 @@ public class HazardTests
 		Assert.Equal(3, Vector3.Distance(start, meteor.transform.position), 1);
 		Assert.Equal(0, Play.Angle(meteor.transform.position - start, target - start), 1);
 		int usable = Ship.INSTANCE.GetComponent<GetVertexCast>().m_MaxUsableVerticesForThisWorld;
-		Assert.True(Play.Until(() => Engine.Find("Meteor") == null, 6));
 		Mesh mesh = Play.Planet.GetComponent<MeshFilter>().mesh;
+		Color[] before = mesh.colors;
+		Assert.True(Play.Until(() => Engine.Find("Meteor") == null, 6));
 		Vector3 landed = (start - target).normalized * Scenes.PlanetRadius;
+		// The meteor paints with its own size, not the ship's.
+		Assert.All(Enumerable.Range(0, before.Length).Where(i => before[i].g == 0 && mesh.colors[i].g > 0), i => Assert.True(Vector3.Distance(mesh.vertices[i], landed) < meteor.GetComponent<Meteor>().mPaintSize + 0.5f));
 		int hit = Enumerable.Range(0, mesh.vertices.Length).OrderBy(i => Vector3.Distance(mesh.vertices[i], landed)).First();
 		Assert.True(mesh.colors[hit].g > 0.9f);
 		Ship.INSTANCE.GetComponent<GetVertexCast>().RecalculateMaxVerticesUsable();

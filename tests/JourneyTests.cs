@@ -11,7 +11,7 @@ public class JourneyTests
 	{
 		Play.Start("MAIN", 2.1f);
 		Assert.True(Play.Until(() => Play.Planet.m_IsComplete, 8));
-		Assert.True(ScoreManager.getInstance().GetScore() >= ScoreManager.getInstance().mCompleteRatio);
+		Assert.Equal(1, ScoreManager.getInstance().GetScore());
 		Engine.Run(0.1f);
 		GameObject crystal = Engine.Find("Crystal(Clone)");
 		Assert.Same(Camera.main.GetComponent<CameraBehaviour>().m_CrystalPos, crystal.transform.parent);
@@ -25,6 +25,7 @@ public class JourneyTests
 		Assert.Equal(1, Play.Count("Crystal(Clone)"));
 		Assert.True(Play.Until(() => Play.Planet.name == "Planet2", 16));
 		Assert.True(Vector3.Distance(crystal.transform.position, Camera.main.transform.position) < 10);
+		Assert.True(crystal.transform.localPosition.magnitude < 1);
 	}
 
 	[Fact]
@@ -63,6 +64,8 @@ public class JourneyTests
 	public void EnteringTheActiveBeaconLeavesForTheNextPlanet()
 	{
 		Play.Start("MAIN", 2.1f);
+		// A planet may have no grass mesh.
+		Play.Get<Planete>("Planet2").m_MeshGrass = null;
 		Assert.True(Play.Until(() => Play.Planet.m_Beam.m_AlreadyTaken, 12));
 		CameraBehaviour camera = Camera.main.GetComponent<CameraBehaviour>();
 		Assert.False(camera.m_IsInGame);

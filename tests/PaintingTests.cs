@@ -28,10 +28,10 @@ public class PaintingTests
 	[Fact]
 	public void BarIconsFlowersWaterAtmosphereAndAmbienceFollowTheScore()
 	{
-		Play.Start("MAIN", 6);
+		Play.Start("MAIN", 3);
 		ScoreManager score = ScoreManager.getInstance();
 		float fill = score.GetScore();
-		Assert.InRange(fill, 0.25f, 0.39f);
+		Assert.InRange(fill, 0.4f, 0.49f);
 		Engine.Run(0.1f);
 		Image bar = Play.Get<Image>("ScoreBar");
 		Assert.InRange(bar.fillAmount, 0.1f, fill);
@@ -54,7 +54,7 @@ public class PaintingTests
 	{
 		Play.Start("MAIN", 2.1f);
 		ScoreManager score = ScoreManager.getInstance();
-		score.updateFillScore(100, 15);
+		score.updateFillScore(100, 6);
 		Assert.Equal(0.375f, score.GetScore(), 4);
 		Assert.False(score.IsComplete());
 		score.updateFillScore(100, 500);
