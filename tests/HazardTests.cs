@@ -39,10 +39,13 @@ public class HazardTests
 		int usable = Ship.INSTANCE.GetComponent<GetVertexCast>().m_MaxUsableVerticesForThisWorld;
 		Mesh mesh = Play.Planet.GetComponent<MeshFilter>().mesh;
 		Color[] before = mesh.colors;
+		float paintSize = meteor.GetComponent<Meteor>().mPaintSize;
 		Assert.True(Play.Until(() => Engine.Find("Meteor") == null, 6));
 		Vector3 landed = (start - target).normalized * Scenes.PlanetRadius;
+		Color[] after = mesh.colors;
+		Vector3[] vertices = mesh.vertices;
 		// The meteor paints with its own size, not the ship's.
-		Assert.All(Enumerable.Range(0, before.Length).Where(i => before[i].g == 0 && mesh.colors[i].g > 0), i => Assert.True(Vector3.Distance(mesh.vertices[i], landed) < meteor.GetComponent<Meteor>().mPaintSize + 0.5f));
+		Assert.All(Enumerable.Range(0, before.Length).Where(i => before[i].g == 0 && after[i].g > 0), i => Assert.True(Vector3.Distance(vertices[i], landed) < paintSize + 0.5f));
 		int hit = Enumerable.Range(0, mesh.vertices.Length).OrderBy(i => Vector3.Distance(mesh.vertices[i], landed)).First();
 		Assert.True(mesh.colors[hit].g > 0.9f);
 		Ship.INSTANCE.GetComponent<GetVertexCast>().RecalculateMaxVerticesUsable();
