@@ -18,7 +18,7 @@ public class Crystal:MonoBehaviour
 
 	private void Update()
 	{
-		this.m_TimeStayOnScreen -= UnityEngine.Time.deltaTime;
+		this.m_TimeStayOnScreen -= Time.deltaTime;
 		if (!this.m_IsLerping && this.m_TimeStayOnScreen <= 0f)
 		{
 			base.transform.SetParent(CrystalContainer.INSTANCE.transform);
@@ -29,7 +29,7 @@ public class Crystal:MonoBehaviour
 		{
 			if (this.m_IsLerping)
 			{
-				base.transform.localPosition = Vector3.Lerp(base.transform.localPosition, this.m_TargetLerp, this.m_LerpSpeed * UnityEngine.Time.deltaTime);
+				base.transform.localPosition = Vector3.Lerp(base.transform.localPosition, this.m_TargetLerp, this.m_LerpSpeed * Time.deltaTime);
 			}
 		}
 	}

@@ -20,8 +20,7 @@ public class CrystalContainer:MonoBehaviour
 
 	public Vector3 GetCurCrystalLocalPos()
 	{
-		Vector3 vector = new Vector3(this.m_Margin.x, this.m_Margin.y, 0f);
-		return new Vector3((this.m_CrystalCount - 1f) * 0.3f, 0f, 0f) + vector;
+		return new Vector3((this.m_CrystalCount - 1f) * 0.3f, 0f, 0f) + new Vector3(this.m_Margin.x, this.m_Margin.y, 0f);
 	}
 
 	public void NotifyCrystalAppear()

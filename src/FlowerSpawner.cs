@@ -9,11 +9,11 @@ public class FlowerSpawner : MonoBehaviour {
 
 		GameObject flower;
 		if (toInstanciate == null) {
-			flower = Instantiate (m_FlowerPrefab [flowerToInstanciateId]) as GameObject;
+			flower = Instantiate (m_FlowerPrefab [flowerToInstanciateId]);
 		}
 		else
 		{
-			flower = Instantiate(toInstanciate) as GameObject;
+			flower = Instantiate(toInstanciate);
 		}
 		FlowerItem lFlowerItem = flower.GetComponent<FlowerItem> ();
 		lFlowerItem.Spawn (Pos);

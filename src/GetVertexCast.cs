@@ -86,13 +86,11 @@ public class GetVertexCast:MonoBehaviour
 			this.mHitTransform = col.transform;
 		}
 
-		Vector3 hitPoint = point;
 		Color curColor;
 		Vector3 vertexWorldPos;
 		float paintedSum = 0f;
 		float redValue = 0f;
-		Color closestColor;
-		closestColor = new Color();
+		Color closestColor = new Color();
 		float closestSqrDist = 200f;
 		for (int i = 0; i < this.mVerticesCount; i++)
 		{
@@ -106,7 +104,7 @@ public class GetVertexCast:MonoBehaviour
 			paintedSum += redValue;
 			if (typeCol != ColorType.CALC_SCORE)
 			{
-				float sqrDist = Vector3.SqrMagnitude(vertexWorldPos - hitPoint);
+				float sqrDist = Vector3.SqrMagnitude(vertexWorldPos - point);
 				if (sqrDist < closestSqrDist)
 				{
 					closestSqrDist = sqrDist;

@@ -119,7 +119,7 @@ public class ScoreManager : MonoBehaviour {
 
 	public void NotifyMaxScoreReached() {
 		if (!MainApplication.INSTANCE.GetCurPlanete().m_IsComplete) {
-			GameObject _Unlock = Instantiate (m_CristalRecompensePrefab);
+			Instantiate (m_CristalRecompensePrefab);
 			MainApplication.INSTANCE.GetCurPlanete().NotifyComplete();
 		}
 	}
