@@ -16,13 +16,13 @@ public class BlinkUIText : MonoBehaviour {
 	public Vector2 m_MaxSpeed;
 
 	//Only for tracking object of the script
-	private SpriteRenderer m_SpiteRenderer;
+	private SpriteRenderer m_SpriteRenderer;
 	private Image m_ImageRenderer;
 
 	public Text mUIText;
 
 	private void Awake() {
-		m_SpiteRenderer = GetComponent<SpriteRenderer>();
+		m_SpriteRenderer = GetComponent<SpriteRenderer>();
 		m_ImageRenderer = GetComponent<Image>();
 		// Any Text set in the inspector is replaced by this object's own Text, or null if it has
 		// none.
@@ -35,8 +35,8 @@ public class BlinkUIText : MonoBehaviour {
 		Color colorA = new Color();
 		// If none of the three components exist, colorA stays the default all-zero colour and
 		// nothing is applied.
-		if (m_SpiteRenderer != null) {
-			colorA = m_SpiteRenderer.color;
+		if (m_SpriteRenderer != null) {
+			colorA = m_SpriteRenderer.color;
 		}
 		else if (m_ImageRenderer != null) {
 			colorA = m_ImageRenderer.color;
@@ -75,9 +75,9 @@ public class BlinkUIText : MonoBehaviour {
 		}
 
 		//Apply color to needed object
-		if (m_SpiteRenderer != null)
+		if (m_SpriteRenderer != null)
 		{
-			m_SpiteRenderer.color = colorA;
+			m_SpriteRenderer.color = colorA;
 		}
 		else if (m_ImageRenderer != null)
 		{
@@ -94,9 +94,9 @@ public class BlinkUIText : MonoBehaviour {
 		// Only the sprite or image is reset to full alpha; a Text-only object keeps its current
 		// alpha.
 		Color colorA = new Color();
-		if (m_SpiteRenderer != null)
+		if (m_SpriteRenderer != null)
 		{
-			colorA = m_SpiteRenderer.color;
+			colorA = m_SpriteRenderer.color;
 		}
 		else if (m_ImageRenderer != null)
 		{
@@ -104,9 +104,9 @@ public class BlinkUIText : MonoBehaviour {
 		}
 
 		colorA.a = 1.0f;
-		if (m_SpiteRenderer != null)
+		if (m_SpriteRenderer != null)
 		{
-			m_SpiteRenderer.color = colorA;
+			m_SpriteRenderer.color = colorA;
 		}
 		else if (m_ImageRenderer != null)
 		{

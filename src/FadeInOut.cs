@@ -20,8 +20,8 @@ public class FadeInOut : MonoBehaviour {
 
 	public bool mIsFading = false;
 
-	private FadeInDoneListener mCurrentFadeInDoneListner;
-	private FadeOutDoneListener mCurrentFadeOutDoneListner;
+	private FadeInDoneListener mCurrentFadeInDoneListener;
+	private FadeOutDoneListener mCurrentFadeOutDoneListener;
 
 	private float m_SecureOffset = 0.25f;
 
@@ -63,8 +63,8 @@ public class FadeInOut : MonoBehaviour {
 			yield return new WaitForEndOfFrame();
 		}
 
-		if (mCurrentFadeInDoneListner != null) {
-			mCurrentFadeInDoneListner();
+		if (mCurrentFadeInDoneListener != null) {
+			mCurrentFadeInDoneListener();
 		}
 		
 		
@@ -81,8 +81,8 @@ public class FadeInOut : MonoBehaviour {
 		// Cleared before the listener runs, so that listener can start a new fade.
 		mIsFading = false;
 
-		if( mCurrentFadeOutDoneListner != null ) {
-			mCurrentFadeOutDoneListner();
+		if( mCurrentFadeOutDoneListener != null ) {
+			mCurrentFadeOutDoneListener();
 		}
 
 		// Only the first full fade waits; later ones start at once.
@@ -95,8 +95,8 @@ public class FadeInOut : MonoBehaviour {
 			return;
 		}
 		mIsFading = true;
-		mCurrentFadeInDoneListner = fadeInListener;
-		mCurrentFadeOutDoneListner = fadeOutListener;
+		mCurrentFadeInDoneListener = fadeInListener;
+		mCurrentFadeOutDoneListener = fadeOutListener;
 		
 		StartCoroutine("fadeCoroutine");
 	}
@@ -120,8 +120,8 @@ public class FadeInOut : MonoBehaviour {
 		
 		// The listener runs while mIsFading is still true, so a fade started from inside it
 		// returns at once.
-		if (mCurrentFadeOutDoneListner != null) {
-			mCurrentFadeOutDoneListner();
+		if (mCurrentFadeOutDoneListener != null) {
+			mCurrentFadeOutDoneListener();
 		}
 		
 		mIsFading = false;
@@ -132,7 +132,7 @@ public class FadeInOut : MonoBehaviour {
 			return;
 		}
 		mIsFading = true;
-		mCurrentFadeOutDoneListner = fadeOutListener;
+		mCurrentFadeOutDoneListener = fadeOutListener;
 		
 		StartCoroutine("fadeOutCoroutine", delayInSeconds);
 	}

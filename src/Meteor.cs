@@ -4,7 +4,7 @@ public class Meteor : MonoBehaviour
 {
 	public Transform m_Target;
 
-	private Rigidbody m_Rigidbdy;
+	private Rigidbody m_Rigidbody;
 
 	public bool m_Friendly = true;
 	public float mPaintSize = 1.0f;
@@ -12,7 +12,7 @@ public class Meteor : MonoBehaviour
 	public float m_Speed = 3;
 
 	private void Awake() {
-		m_Rigidbdy = GetComponent<Rigidbody>();
+		m_Rigidbody = GetComponent<Rigidbody>();
 	}
 
 	void OnCollisionEnter( Collision collision ) {
@@ -32,6 +32,6 @@ public class Meteor : MonoBehaviour
 		vecDir.Normalize();
 		// Inside FixedUpdate, Time.deltaTime returns the fixed timestep, so m_Speed is in units
 		// per second.
-		m_Rigidbdy.MovePosition( transform.position + vecDir * m_Speed * Time.deltaTime );
+		m_Rigidbody.MovePosition( transform.position + vecDir * m_Speed * Time.deltaTime );
 	}
 }

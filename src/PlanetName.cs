@@ -5,7 +5,7 @@ public class PlanetName : MonoBehaviour {
 
 	public static PlanetName INSTANCE;
 	public Image m_ImageContaine;
-	private float m_MaxAlphaCOntainer;
+	private float m_MaxAlphaContainer;
 	private bool m_FadingOut;
 	private float m_TimeRemaining;
 	private float m_FadeOutTime = 1;
@@ -13,7 +13,7 @@ public class PlanetName : MonoBehaviour {
 	void Awake() {
 		INSTANCE = this;
 		// Stores the designed container alpha so the fade scales from it rather than from 1.
-		m_MaxAlphaCOntainer = m_ImageContaine.color.a;
+		m_MaxAlphaContainer = m_ImageContaine.color.a;
 	}
 
 	public void SetPlanetName( string name ) {
@@ -22,7 +22,7 @@ public class PlanetName : MonoBehaviour {
 		m_ImageContaine.gameObject.SetActive( true );
 		GetComponent< Text >().text = name;
 		Color _Col = m_ImageContaine.color;
-		_Col.a = m_MaxAlphaCOntainer;
+		_Col.a = m_MaxAlphaContainer;
 		m_ImageContaine.color = _Col;
 		_Col = GetComponent< Text >().color;
 		_Col.a = 1;
@@ -50,7 +50,7 @@ public class PlanetName : MonoBehaviour {
 		GetComponent< Text >().color = _Col;
 
 		_Col = m_ImageContaine.color;
-		_Col.a = m_MaxAlphaCOntainer * _Ratio;
+		_Col.a = m_MaxAlphaContainer * _Ratio;
 		m_ImageContaine.color = _Col;
 
 		// The end is judged on the container, so a container alpha of 0 ends the fade on its first

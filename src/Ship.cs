@@ -288,25 +288,25 @@ public class Ship : MonoBehaviour
     /// </summary>
     void GoForward()
     {
-        float mSpeed = m_Speed;
+        float lSpeed = m_Speed;
 
         if (m_IsBarelling) {
 			float lTimeRatio = (1.0f - m_BarrelTimeCur / m_BarellTimeMax);
-			mSpeed *= m_BarellingForwardSpeedRatio.Evaluate(lTimeRatio);
+			lSpeed *= m_BarellingForwardSpeedRatio.Evaluate(lTimeRatio);
 		}
 
         if (m_IsDashing)
         {
             float lRatio = 1 - m_DashTimeCur / m_DashTimeMax;
-            mSpeed = m_DashMultOverTime.Evaluate(lRatio) * m_MaxDashMult * mSpeed;
+            lSpeed = m_DashMultOverTime.Evaluate(lRatio) * m_MaxDashMult * lSpeed;
 
         }
 
-        mSpeed *= m_CurSpeedUp * m_CurSlowRatio;
+        lSpeed *= m_CurSpeedUp * m_CurSlowRatio;
 
         // Speed is in degrees per second around the planet centre; turning about the ship's right
         // axis carries it along its own forward.
-        m_RotaterTransform.RotateAround(MainApplication.INSTANCE.GetCurPlanete().transform.position, transform.right, mSpeed * Time.deltaTime);
+        m_RotaterTransform.RotateAround(MainApplication.INSTANCE.GetCurPlanete().transform.position, transform.right, lSpeed * Time.deltaTime);
     }
 
     /// <summary>
