@@ -354,13 +354,13 @@ public class Ship : MonoBehaviour
     }
 
     /// <summary>
-    /// 8 &lt;&lt; 5 is 256, a mask with only bit 8 set, so the ray hits only layer 8.
+    /// The mask has only bit 8 set, so the ray hits only layer 8.
     /// </summary>
     void UpdateHeight()
     {
         RaycastHit lHit;
 
-        int lLayerMask = 8 << 5;
+        int lLayerMask = 1 << 8;
         Vector3 lInverseDir = -transform.up;
         // The ray starts m_CastHeight above the ship and points down, so it reaches m_RaycastDist
         // - m_CastHeight below it; with 30 and 10 that is 20.
@@ -589,7 +589,7 @@ public class Ship : MonoBehaviour
     {
         RaycastHit lHit;
 
-        int lLayerMask = 8 << 5;
+        int lLayerMask = 1 << 8;
         Vector3 lInverseDir = -transform.up;
         Vector3 lPlayerCastPos = transform.position - lInverseDir * m_CastHeight;
 
