@@ -46,8 +46,8 @@ public class HazardTests
 		Vector3[] vertices = mesh.vertices;
 		// The meteor paints with its own size, not the ship's.
 		Assert.All(Enumerable.Range(0, before.Length).Where(i => before[i].g == 0 && after[i].g > 0), i => Assert.True(Vector3.Distance(vertices[i], landed) < paintSize + 0.5f));
-		int hit = Enumerable.Range(0, mesh.vertices.Length).OrderBy(i => Vector3.Distance(mesh.vertices[i], landed)).First();
-		Assert.True(mesh.colors[hit].g > 0.9f);
+		int hit = Enumerable.Range(0, vertices.Length).OrderBy(i => Vector3.Distance(vertices[i], landed)).First();
+		Assert.True(after[hit].g > 0.9f);
 		Ship.INSTANCE.GetComponent<GetVertexCast>().RecalculateMaxVerticesUsable();
 		Assert.True(Ship.INSTANCE.GetComponent<GetVertexCast>().m_MaxUsableVerticesForThisWorld < usable);
 	}
