@@ -84,7 +84,7 @@ public class ScoreManager : MonoBehaviour {
 		}
 
 		// mFillScore is already divided by mCompleteRatio, so a full bar means the ratio is reached.
-		if( mFillScore >= 1f) {
+		if( IsComplete() ) {
 			// Fires only when completion is first reached; falling back below lets it fire again,
 			// but the planet check stops a second crystal.
 			if( !mLevelCompleted ) {
